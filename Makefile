@@ -1,3 +1,5 @@
+XUNIT = $(HOME)/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
+
 build:
 	dotnet build src -o out
 	gcc -shared -fPIC -o out/libwintab32.so stubs/wintab32.c
@@ -6,4 +8,9 @@ run: build
 	touch pen.txt
 	WINTAB_PACKETS=pen.txt mono out/TabletDemo.exe
 
-.PHONY: build run
+test:
+	dotnet build tests -o out
+	gcc -shared -fPIC -o out/libwintab32.so stubs/wintab32.c
+	xvfb-run -a mono $(XUNIT) out/TabletDemo.Tests.dll -noshadow
+
+.PHONY: build run test
