@@ -16,6 +16,7 @@ namespace Fenlefen.Tablets {
         private const int TPS_PROXIMITY = 0x0001;
         private const int MAX_PACKETS = 32;
 
+        private int[] packets = new int[MAX_PACKETS * 4];
         private IntPtr context;
         private bool inProximity;
         private int lastX;
@@ -91,7 +92,6 @@ namespace Fenlefen.Tablets {
         /// Drains the queued packets and raises the events they call for.
         /// </summary>
         internal void Poll() {
-            int[] packets = new int[MAX_PACKETS * 4];
             int count;
             while ((count = WTPacketsGet(context, MAX_PACKETS, packets)) > 0) {
                 for (int i = 0; i < count * 4; i += 4) {
@@ -117,11 +117,12 @@ namespace Fenlefen.Tablets {
             lastX = x;
             lastY = y;
             lastPressure = pressure;
+            TabletEventArgs args = new TabletEventArgs(x, y, pressure);
             if (moved) {
-                PenMove?.Invoke(this, new TabletEventArgs(x, y, pressure));
+                PenMove?.Invoke(this, args);
             }
             if (pressed) {
-                NormalPressureChange?.Invoke(this, new TabletEventArgs(x, y, pressure));
+                NormalPressureChange?.Invoke(this, args);
             }
         }
 
